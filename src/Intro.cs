@@ -48,12 +48,12 @@ public class Intro : MonoBehaviour {
         if(wait >= 1.7f)
         {
             if(wait >= 3.5f && wait <= 6f) {
-                alpha -= fadeDir * fadeSpeed * Time.deltaTime * 2;
+                alpha += fadeDir * fadeSpeed * Time.deltaTime * 2;
                 alpha = Mathf.Clamp01(alpha); 
             }
             else
             {
-                alpha += fadeDir * fadeSpeed * Time.deltaTime * 2;
+                alpha -= fadeDir * fadeSpeed * Time.deltaTime * 2;
                 alpha = Mathf.Clamp01(alpha);
             }
         } else
