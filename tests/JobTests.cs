@@ -87,7 +87,7 @@ public class JobTests : SceneTest
         SaveGame.current.command_ship_index = 3;
         SaveGame.current.command_ship_name = "Valiant";
         Engine.Run(0.04f);
-        ShipController ship = GameObject.Find("Ships").GetComponentInChildren<CommandShipController>().GetComponent<ShipController>();
+        ShipController ship = CommandShip;
         Assert.Equal(ShipTypeDefinition.Type.Apollo, ship.ship_type);
         Assert.Equal(Vector3.zero, ship.transform.position);
         Assert.Equal(ShipController.TEAM.TEAM1, ship.team_membership);

@@ -23,6 +23,7 @@ public abstract class SceneTest
     protected static string ActiveScene => SceneManager.GetActiveScene().name;
     protected static MainMenu Menu => GameObject.Find("MainMenu").GetComponent<MainMenu>();
     protected static ShipController Enemy => GameObject.Find("Enemy").GetComponent<ShipController>();
+    protected static ShipController CommandShip => GameObject.Find("Ships").GetComponentInChildren<CommandShipController>().GetComponent<ShipController>();
     protected static Projectile FirstShot => GameObject.Find("Bullets").GetComponentInChildren<Projectile>();
 
     // The game scene started alone: MapLoader spawns the command ship, which starts in the next frame.
@@ -30,7 +31,7 @@ public abstract class SceneTest
     {
         Load("game");
         Engine.Run(0.04f);
-        return GameObject.Find("Ships").GetComponentInChildren<CommandShipController>().GetComponent<ShipController>();
+        return CommandShip;
     }
 
     protected static HealthBar ShowOverlay(ShipController ship)
