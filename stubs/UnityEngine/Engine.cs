@@ -75,7 +75,7 @@ public static class Engine
     {
         foreach (Component component in Live<Component>().Where(c => c.awake && c.started != start))
         {
-            component.started = true;
+            component.started |= start;
             Invoke(component, component.GetType().GetMethod(method, Flags, Type.EmptyTypes), null);
         }
     }
