@@ -185,21 +185,20 @@ public class ShipController : MonoBehaviour
         }
         if(health <= 0)
         {
-            // Any exception in the explosion and UI cleanup is swallowed, so the ship is still
-            // destroyed.
+            // Any exception in the explosion is swallowed, so the ship is still cleared from the UI
+            // and destroyed.
             try
             {
                 var explosion = Instantiate(ShipTypes.current.explosionPrefab, transform.Find("Hull").position, transform.rotation);
-                // This throws when no ShipTypeDefinition matches ship_type, skipping the selection
-                // cleanup after it.
+                // This throws when no ShipTypeDefinition matches ship_type.
                 explosion.transform.localScale = ShipTypes.current.getDefintionFromType(ship_type).explosionScale;
-                GUIController.current.removeShipFromSelection(this);
-                GUIController.current.removeShipDisplayIfIsShipController(this);
             }
             catch
             {
 
             }
+            GUIController.current.removeShipFromSelection(this);
+            GUIController.current.removeShipDisplayIfIsShipController(this);
             Destroy(this.gameObject);
         }
         else
