@@ -14,7 +14,7 @@ public class Projectile : MonoBehaviour {
     void Start()
     {
         // The Rigidbody is added at runtime, so prefabs should not already have one.
-        rigidbody = gameObject.transform.gameObject.AddComponent<Rigidbody>();
+        rigidbody = gameObject.AddComponent<Rigidbody>();
         // Speed equals speedMultiplier in units per second along the spawn facing.
         rigidbody.velocity = transform.TransformDirection(Vector3.forward).normalized * comp_ref.speedMultiplier;
         rigidbody.mass = 0;
@@ -36,7 +36,7 @@ public class Projectile : MonoBehaviour {
             //Set directions
             Vector3 targetVector = target.position - transform.position;
             Quaternion look = Quaternion.LookRotation(targetVector);
-            rigidbody.MoveRotation(Quaternion.Lerp(gameObject.transform.gameObject.GetComponent<Rigidbody>().rotation, Quaternion.AngleAxis(0, Vector3.up) * look, rotation_speed * Time.deltaTime));
+            rigidbody.MoveRotation(Quaternion.Lerp(gameObject.GetComponent<Rigidbody>().rotation, Quaternion.AngleAxis(0, Vector3.up) * look, rotation_speed * Time.deltaTime));
 
             // Homing shots steer their velocity toward the current facing each frame.
             rigidbody.velocity = transform.TransformDirection(Vector3.forward).normalized * comp_ref.speedMultiplier;
