@@ -98,10 +98,9 @@ public class ShipController : MonoBehaviour
     // ---- Public - Start ---//
     void Update()
     {
-        Vector3 lookPos = transform.position;
         // Distance is measured on the XZ plane only, so height differences never keep a ship
         // moving.
-        float distance = Vector2.Distance(new Vector2(lookPos.x, transform.position.z), new Vector2(target_position.x, target_position.z));
+        float distance = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(target_position.x, target_position.z));
         if (distance > 2f)
         {
             //Set directions
