@@ -7,11 +7,11 @@ public class CommandShipController: MonoBehaviour {
     {
         // Passing true also finds inactive labels, which are then switched on showing the chosen
         // flagship name.
-        TextMesh[] fleetName = GetComponentsInChildren<TextMesh>(true);
-        foreach (TextMesh name in fleetName)
+        TextMesh[] shipNameLabels = GetComponentsInChildren<TextMesh>(true);
+        foreach (TextMesh label in shipNameLabels)
         {
-            name.text = SaveGame.current.command_ship_name;
-            name.gameObject.SetActive(true);
+            label.text = SaveGame.current.command_ship_name;
+            label.gameObject.SetActive(true);
         }
     }
 }
