@@ -55,11 +55,11 @@ public class HealthBar : MonoBehaviour
         }
     }
 
-    public void setHealthDisplay(float min, float max)
+    public void setHealthDisplay(float current, float max)
     {
         // With max at zero this divides to infinity or NaN; setFillAmount then clamps infinity,
         // but NaN passes both checks.
-        setHealthDisplay(100.0f * min / max);
+        setHealthDisplay(100.0f * current / max);
     }
 
     public void setHealthDisplay(float percent)
@@ -67,9 +67,9 @@ public class HealthBar : MonoBehaviour
         setFillAmount(healthBar, percent);
     }
 
-    public void setShieldDisplay(float min, float max)
+    public void setShieldDisplay(float current, float max)
     {
-        setShieldDisplay(100.0f * min / max);
+        setShieldDisplay(100.0f * current / max);
     }
 
     public void setShieldDisplay(float percent)
