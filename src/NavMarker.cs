@@ -4,8 +4,7 @@ public class NavMarker : MonoBehaviour
 {
     void DestroySelf()
     {
-        // This is never called in the code shown, so it may be wired up from an animation event or
-        // a message.
+        // No script calls this, so it may be wired up from an animation event or a message.
         Destroy(gameObject);
     }
 }
